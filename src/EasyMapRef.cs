@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class EasyMapRef<K,V> : EasyMap<K,V> where V : new()
+{
+	
+	public EasyMapRef(){}
+	
+	
+	public override V get(K key){
+		if(!has(key)){
+			put(key, new V());
+		}
+		
+		var outputV = read(key);
+		
+		return outputV; 
+	}
+
+	public EasyMapRef<K,V> copyRef(){
+		EasyMapRef<K,V> copy = new EasyMapRef<K, V>();
+		
+		copyInto(copy);
+		
+		return copy;
+	}
+}
