@@ -48,22 +48,22 @@ public class Histogram<T> {
 			totalCount++;
 		}
 		
-		int newCount;
+		int prevCount;
 		
 		if(value == null){
-			newCount = nullCount;
+			prevCount = nullCount;
 			nullCount++;
 		}
 		else if(counts.ContainsKey(value)){
-			newCount = counts[value];
-			counts[value] = newCount + 1;
+			prevCount = counts[value];
+			counts[value] = prevCount + 1;
 		}
 		else{
 			counts.Add(value, 1);
-			newCount = 0;
+			prevCount = 0;
 		}
 		
-		if(newCount == 0){
+		if(prevCount == 0){
 			if(value != null || !bDiscardNull){
 				hits.Add(value);
 			}
