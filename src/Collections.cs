@@ -40,7 +40,7 @@ public class ValueEqualityComparator<T> : IEqualityComparer<T> {
 	}
 	
 	public int GetHashCode(T obj) {
-		if (!typeof(T).IsValueType && (object)obj == null) {
+		if (!typeof(T).IsValueType && obj == null) {
 			// Special case to avoid dereferencing null
 			return int.MinValue;
 		}

@@ -11,9 +11,7 @@ public class EasyMapRef<K,V> : EasyMap<K,V> where V : new()
 			put(key, new V());
 		}
 		
-		var outputV = read(key);
-		
-		return outputV; 
+		return read(key);
 	}
 
 	public EasyMapRef<K,V> copyRef(){
