@@ -12,16 +12,16 @@ public class PlayerManager : Singleton<PlayerManager> {
 	public int playerIndex;
 	
 	public void init(){
-		int saveplayerIndex = playerIndex;
+		int savedPlayerIndex = playerIndex;
 		playerIndex = UnityEngine.Random.Range(0,3);
 		
-		List<TileInstance> sitems = Singleton<LevelManager>.Instance.GetSpawnEvents();
+		List<TileInstance> spawnEvents = Singleton<LevelManager>.Instance.GetSpawnEvents();
 		
-		for(int q = 0; q < sitems.Count; q++){
-			handleEvent(sitems[q].def.spawnEventId, sitems[q]);
+		for(int q = 0; q < spawnEvents.Count; q++){
+			handleEvent(spawnEvents[q].def.spawnEventId, spawnEvents[q]);
 		}
 		
-		playerIndex = saveplayerIndex;
+		playerIndex = savedPlayerIndex;
 	}
 	
 	void handleEvent(string eventId, TileInstance inst){
