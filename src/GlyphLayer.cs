@@ -169,13 +169,11 @@ public class GlyphLayer {
 		
 		string[] lines = text.Split(lineBreakSplit);
 		
-		string widthHeightLine = lines[0];
+		List<string> rows = new List<string>(lines);
 		
-		List<string> levels = new List<string>(lines);
+		rows.RemoveAt(0);
 		
-		levels.RemoveAt(0);
-		
-		lines = levels.ToArray();
+		lines = rows.ToArray();
 		
 		for(int iy = 0; iy < lines.Length; iy++){
 			string[] currTiles = lines[iy].Trim().Split(elemSplit);
